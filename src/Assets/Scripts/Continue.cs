@@ -9,8 +9,7 @@ public class Continue : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject gameManager = GameObject.FindGameObjectWithTag("GameController");
-        gamemanager = gameManager.GetComponent<GameManager>();
+        gamemanager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
     }
 
     // Update is called once per frame

@@ -26,8 +26,7 @@ public class PlayerController : MonoBehaviour
 
         rb = GetComponent<Rigidbody>();
 
-        GameObject gameManager = GameObject.FindGameObjectWithTag("GameController");
-        gamemanager = gameManager.GetComponent<GameManager>();
+        gamemanager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
 
         rb.isKinematic = false;
         deadPanel.SetActive(false);
