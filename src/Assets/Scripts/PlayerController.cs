@@ -77,7 +77,7 @@ public class PlayerController : MonoBehaviour
             if (gamemanager.kill == 1)
             {
                 gamemanager.kill = gamemanager.kill - 1;
-                SetDeadText2();
+                SetKillText();
             }
             else
             {
@@ -93,7 +93,7 @@ public class PlayerController : MonoBehaviour
             if (gamemanager.fell == 1)
             {
                 gamemanager.fell = gamemanager.fell - 1;
-                SetDeadText3();
+                SetFellText();
             }
             else
             {
@@ -129,7 +129,7 @@ public class PlayerController : MonoBehaviour
         deadPanel.SetActive(true);
     }
 
-    void SetDeadText2()
+    void SetKillText()
     {
         PlayerPrefs.SetInt("lives", gamemanager.lives);
         PlayerPrefs.SetInt("kill", gamemanager.kill);
@@ -138,7 +138,7 @@ public class PlayerController : MonoBehaviour
         deadPanel.SetActive(true);
     }
 
-    void SetDeadText3()
+    void SetFellText()
     {
         PlayerPrefs.SetInt("lives", gamemanager.lives);
         PlayerPrefs.SetInt("fell", gamemanager.fell);
